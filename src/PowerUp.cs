@@ -20,7 +20,7 @@ public class PowerUp : MonoBehaviour
     {
 		if (getsActivated)
 		{
-			if (myPowerType == PowerType.DoubleShot)
+			if (myPowerType == PowerType.MultiShot)
 			{
 				// A second double-shot pickup upgrades to triple shot; the double-shot flag stays
 				// set.
