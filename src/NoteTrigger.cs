@@ -51,10 +51,16 @@ using UnityEngine;
 			int quality;
 
 			float points = 0;
-			// A score at or below late_offset counts as good, not perfect, so the perfect window
-			// starts after late_offset. E.g. late_offset 0.5 and difficulty_perfect 1 puts perfect
-			// in (0.5, 1.5] sixteenths.
-			if (sixteenthScore <= myManager.late_offset)
+			// While the RhythmPerfect power-up is active every hit is perfect. Otherwise a score at
+			// or below late_offset counts as good, not perfect, so the perfect window starts after
+			// late_offset. E.g. late_offset 0.5 and difficulty_perfect 1 puts perfect in (0.5, 1.5]
+			// sixteenths.
+			if (player.powerUpPerfectIsActive)
+			{
+				points = effectPerNote * myManager.factor_perfect;
+				quality = 3;
+			}
+			else if (sixteenthScore <= myManager.late_offset)
 			{
 				points = effectPerNote * myManager.factor_good;
 				quality = 2;
@@ -106,11 +112,11 @@ using UnityEngine;
 		{
 			Ship player = GameObject.FindGameObjectWithTag("Player").GetComponent<Ship>();
 
-			// Clamps every resource except dashs, which has no upper or lower bound here.
 			player.nextMovement = Mathf.Clamp(player.nextMovement, 0, player.maxMovement);
 			player.projectiles = Mathf.Clamp(player.projectiles, 0, player.maxProjectiles);
 			player.rockets = Mathf.Clamp(player.rockets, 0, player.maxRockets);
 			player.shields = Mathf.Clamp(player.shields, 0, player.maxShield);
+			player.dashs = Mathf.Clamp(player.dashs, 0, player.maxDashs);
 		}
 
 		void fillText(int quality)

@@ -35,10 +35,10 @@ public class ProjectileMovement : MonoBehaviour
 			//searching for nearest enemy
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 			float distanceEnemyToProjectile;
-			// Starts from enemies[0] even if it is outside the horizontal play range. Later
-			// enemies outside that range are skipped, but the first one can still be chosen.
-			float distanceNearestEnemyToProjectile = (enemies[0].transform.position - transform.position).magnitude;
-			GameObject nearestEnemy = enemies[0];
+			// Enemies outside the horizontal play range are skipped; with none in range the
+			// distance stays above the magnet radius.
+			float distanceNearestEnemyToProjectile = float.MaxValue;
+			GameObject nearestEnemy = null;
 			foreach(GameObject enemy in enemies)
 			{
 				if(!(enemy.transform.position.x < GameObject.FindGameObjectWithTag("Player").GetComponent<Ship>().xMin || enemy.transform.position.x > GameObject.FindGameObjectWithTag("Player").GetComponent<Ship>().xMax))
