@@ -45,6 +45,7 @@ public static class Level
 		manager.bad = Art("bad");
 		manager.soundtrack = managerObject.AddComponent<AudioSource>();
 		manager.soundtrack.clip = manager.clip = new AudioClip { name = "soundtrack" };
+		managerObject.AddComponent<RythmTrigger>();
 
 		GameObject note = Make("Note", 0, 0, "Note", true);
 		NoteTrigger noteTrigger = note.AddComponent<NoteTrigger>();
@@ -109,7 +110,7 @@ public static class Level
 		Sections sections = ship.mySlider.gameObject.AddComponent<Sections>();
 		sections.Slider = ship.mySlider;
 		sections.Count = ship.health;
-		sections.Section = Make("Section", 0, 0, template: true);
+		sections.Section = Make("Section", 0, 0, "Section", true);
 		sections.Section.AddComponent<SpriteRenderer>().sprite = Art("section");
 
 		SliderDisplay hud = player.AddComponent<SliderDisplay>();

@@ -70,7 +70,7 @@ namespace UnityEngine
 		{
 			foreach (FieldInfo field in source.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 			{
-				if (!field.IsNotSerialized && !field.IsInitOnly && Serialized(field.FieldType))
+				if (Serialized(field.FieldType))
 				{
 					field.SetValue(target, Copy(field.GetValue(source), map));
 				}
