@@ -202,7 +202,6 @@ public static class Level
 	{
 		GameObject made = Make(name, x, y);
 		RectTransform rect = made.AddComponent<RectTransform>();
-		rect.localPosition = new Vector3(x, y, 0);
 		rect.anchoredPosition = new Vector2(x, y);
 		rect.rect = new Rect(0, 0, 3, 0.4f);
 		return made.AddComponent<Slider>();

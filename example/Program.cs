@@ -63,7 +63,7 @@ public static class Program
 		string rythms = string.Join(",", (manager.rythms ?? new List<Rythm>()).Select(rythm => rythm.name));
 		string picked = string.Join(",", (manager.nextRythms ?? new List<Rythm>()).Select(rythm => rythm.name));
 		string repairs = string.Concat(new[] { ship.repair1, ship.repair2, ship.repair3, ship.repair4 }.Select(repair => repair.enabled ? "1" : "0"));
-		string texts = string.Join(",", new[] { manager.text1, manager.text2, manager.text3, manager.text4 }.Select(text => text.gameObject.activeSelf ? text.sprite.name : "-"));
+		string texts = string.Join(",", new[] { manager.text1, manager.text2, manager.text3, manager.text4 }.Select(Judgment));
 		string enemies = string.Join(" ", GameObject.FindGameObjectsWithTag("Enemy").Select(enemy => enemy.name + enemy.transform.position));
 		string powerUps = string.Join(",", GameObject.FindGameObjectsWithTag("PowerUp").Select(powerUp => powerUp.name));
 		string flags = (ship.powerUpDoubleShotIsActive ? "double " : "") + (ship.powerUpTripleShotIsActive ? "triple " : "") + (ship.powerUpMagnetIsActive ? "magnet " : "") + (ship.powerUpPerfectIsActive ? "perfect" : "");
@@ -74,6 +74,14 @@ public static class Program
 			+ $" enemies=[{enemies}] powerUps=[{powerUps}] flags=[{flags.Trim()}]"
 			+ $" hud=health:{ship.mySlider.value} ammo:{hud.Ammunition.value:F2} rocket:{hud.Rockets.value:F2} shield:{hud.Shield.value:F2} boost:{hud.Boost.value:F2} fuel:{hud.Fuel.value:F2}"
 			+ $" thruster={Array.FindIndex(thruster.defaultfire, flame => flame.enabled)}{(thruster.specialfire.Any(flame => flame.enabled) ? "+special" : "")} music={(manager.soundtrack.isPlaying ? "on" : "off")}";
+	}
+
+	/// <summary>
+	/// The judgment sprite a button's text shows, or - while it is hidden.
+	/// </summary>
+	public static string Judgment(SpriteRenderer text)
+	{
+		return text.gameObject.activeSelf ? text.sprite.name : "-";
 	}
 
 	static int Count(string tag)

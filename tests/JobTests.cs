@@ -42,9 +42,9 @@ public class JobTests : Play
 	{
 		Hit(1, 6);
 		Assert.Equal(1.3f, ship.nextMovement, 4);
-		Assert.Equal("perfect", Text(manager.text1));
+		Assert.Equal("perfect", Program.Judgment(manager.text1));
 		Run(61);
-		Assert.Equal("-", Text(manager.text1));
+		Assert.Equal("-", Program.Judgment(manager.text1));
 	}
 
 	[Fact]

@@ -83,9 +83,4 @@ public abstract class Play
 		enemy.GetComponent<ScrollMover>().enabled = false;
 		return enemy;
 	}
-
-	protected static string Text(SpriteRenderer text)
-	{
-		return text.gameObject.activeSelf ? text.sprite.name : "-";
-	}
 }

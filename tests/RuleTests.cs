@@ -15,7 +15,7 @@ public class RuleTests : Play
 	public void JudgmentWindowsGiveTheirPoints(int delay, string judgment, float points)
 	{
 		Hit(1, delay);
-		Assert.Equal(judgment, Text(manager.text1));
+		Assert.Equal(judgment, Program.Judgment(manager.text1));
 		Assert.Equal(1 + points, ship.nextMovement, 4);
 	}
 
@@ -24,14 +24,14 @@ public class RuleTests : Play
 	{
 		Named("PowerUp", "RhythmPerfect").transform.position = ship.transform.position;
 		Hit(1, 20);
-		Assert.Equal("perfect", Text(manager.text1));
+		Assert.Equal("perfect", Program.Judgment(manager.text1));
 		Assert.Equal(1.3f, ship.nextMovement, 4);
 	}
 
 	[Fact]
 	public void MissTakesAQuarterAndEveryResourceIsClamped()
 	{
-		RunUntil(() => Text(manager.text1) == "bad");
+		RunUntil(() => Program.Judgment(manager.text1) == "bad");
 		Assert.Equal(0.925f, ship.nextMovement, 4);
 		NoteTriggerStuff stuff = new NoteTriggerStuff { myManager = manager, button = 4, effectPerNote = 100 };
 		foreach (rythmEffect effect in Enum.GetValues<rythmEffect>())
@@ -54,7 +54,7 @@ public class RuleTests : Play
 		Assert.True(manager.inputs[2] > 0);
 		Run(22);
 		Assert.Equal(-1, manager.inputs[2]);
-		Assert.Equal("-", Text(manager.text3));
+		Assert.Equal("-", Program.Judgment(manager.text3));
 	}
 
 	[Fact]

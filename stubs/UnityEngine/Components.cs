@@ -70,9 +70,10 @@ namespace UnityEngine
 			{
 				for (Transform holder = transform; holder != null; holder = holder.parent)
 				{
-					if (holder.GetComponent<Rigidbody2D>() != null)
+					Rigidbody2D body = holder.GetComponent<Rigidbody2D>();
+					if (body != null)
 					{
-						return holder.GetComponent<Rigidbody2D>();
+						return body;
 					}
 				}
 				return null;

@@ -166,14 +166,17 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A Transform, such as a RectTransform, takes the place of the object's transform.
+		/// A Transform, such as a RectTransform, takes the place of the object's transform, keeping
+		/// its parent and position.
 		/// </summary>
 		public Component AddComponent(Type type)
 		{
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.gameObject = this;
-			if (component is Transform && components.Count > 0)
+			if (component is Transform replacement && components.Count > 0)
 			{
+				replacement.parent = transform.parent;
+				replacement.localPosition = transform.localPosition;
 				components[0] = component;
 			}
 			else
