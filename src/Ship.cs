@@ -225,9 +225,11 @@ public class Ship : MonoBehaviour
             return;
         }
 
-        // A shield layer absorbs the whole hit, so health only drops while no layer is active.
+        // A shield layer absorbs the whole hit, so health only drops while no layer is active; the
+        // next layer starts its own shieldDuration.
         if (shieldCount >= 1)
         {
+            shieldTimer = 0;
             shieldCount--;
             if (shieldCount < 0)
             {

@@ -122,11 +122,17 @@ public class RuleTests : Play
 	public void ShieldLayerAbsorbsOneHit()
 	{
 		Press("ShieldButton");
+		Run(150);
 		GameObject hunter = Still("HunterEnemy", 0, -3);
 		Run(1);
 		Assert.Equal(3, ship.health);
 		Assert.Equal(0, ship.shieldCount);
 		Assert.False(hunter);
+		// The next layer lasts the whole shieldDuration, however late the last one was hit.
+		ship.shields = 1;
+		Press("ShieldButton");
+		Run(150);
+		Assert.Equal(1, ship.shieldCount);
 	}
 
 	[Fact]
