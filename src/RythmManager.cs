@@ -103,17 +103,17 @@ public class RythmManager : MonoBehaviour
 	{
 		// One bar is four beats, so at tempo 120 there are 30 bars per minute: 2 s per bar and
 		// 0.125 s per sixteenth.
-		float measureByUnits = tempo / 4;
-		float timeSlotTwo = 60 / measureByUnits;
-		float sixteenthTwo = timeSlotTwo / 16;
+		float tactsPerMinute = tempo / 4;
+		float secondsPerTact = 60 / tactsPerMinute;
+		float secondsPerSixteenth = secondsPerTact / 16;
 
 		tactTimer += Time.deltaTime;
 		moveSwapTimer += Time.deltaTime;
 
-		if (tactTimer >= timeSlotTwo)
+		if (tactTimer >= secondsPerTact)
 		{
 			currentTact++;
-			tactTimer -= timeSlotTwo;
+			tactTimer -= secondsPerTact;
 			// The picked rhythms take effect only at a bar boundary. nextRythms is then refilled
 			// as a copy so that later toggles do not change the active list.
 			rythms = nextRythms;
@@ -127,7 +127,7 @@ public class RythmManager : MonoBehaviour
 			Instantiate(TactPrefab, TactSpawner.position, Quaternion.identity);
 		}
 
-		int sixteenth = Mathf.FloorToInt((tactTimer / timeSlotTwo) * 16);
+		int sixteenth = Mathf.FloorToInt((tactTimer / secondsPerTact) * 16);
 
 		if (lastSixteenth != sixteenth)
 		{
@@ -149,7 +149,7 @@ public class RythmManager : MonoBehaviour
 		foreach (Rythm rythm in rythms)
 		{
 			// Move rhythms swap the ship's movement once every full pass of the rhythm's bars.
-			if (rythm.effect == rythmEffect.Move && moveSwapTimer >= rythm.tacts * timeSlotTwo)
+			if (rythm.effect == rythmEffect.Move && moveSwapTimer >= rythm.tacts * secondsPerTact)
 			{
 				moveSwapTimer = 0;
 				GameObject.FindGameObjectWithTag("Player").GetComponent<Ship>().moveSwap();
@@ -255,10 +255,8 @@ public class RythmManager : MonoBehaviour
 			// sixteenths, e.g. 0.0625 s at 0.125 s per sixteenth is 0.5.
 			if (inputs[i] >= 0 && events[i] >= 0)
 			{
-				float SixteenthDifferenceTime = sixteenthTwo;
-
 				float differenceTime = Mathf.Abs(inputs[i] - events[i]);
-				float differenceSixteenth = differenceTime / SixteenthDifferenceTime;
+				float differenceSixteenth = differenceTime / secondsPerSixteenth;
 
 				stuffs[i].success(differenceSixteenth);
 
@@ -277,14 +275,14 @@ public class RythmManager : MonoBehaviour
 				events[i] += Time.deltaTime;
 			}
 
-			if (inputs[i] > difficulty_ok * (sixteenthTwo))
+			if (inputs[i] > difficulty_ok * secondsPerSixteenth)
 			{
 				inputs[i] = -1;
 			}
 
 			// An arrival with no press within difficulty_ok sixteenths counts as a miss. A stray
 			// press simply expires.
-			if (events[i] > difficulty_ok * (sixteenthTwo))
+			if (events[i] > difficulty_ok * secondsPerSixteenth)
 			{
 				events[i] = -1;
 				stuffs[i].fail(stuffs[i].effect, stuffs[i].effectPerNote);

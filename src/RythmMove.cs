@@ -19,16 +19,14 @@ public class RythmMove : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		float tactUnits = myManager.unitsPerTact;
-		float timeInSeconds = myManager.tempo;
-		float measureByUnits = timeInSeconds / 4;
-		float timeSlotTwo = 60 / measureByUnits;
+		float tactsPerMinute = myManager.tempo / 4;
+		float secondsPerTact = 60 / tactsPerMinute;
 
-		float unitsByTime = tactUnits / timeSlotTwo;
+		float unitsPerSecond = myManager.unitsPerTact / secondsPerTact;
 
         transform.Translate(
 			0.0f,
-			-1.0f * unitsByTime * Time.deltaTime,
+			-1.0f * unitsPerSecond * Time.deltaTime,
 			0.0f);
 
 		// The distance is measured from the spawn position taken in Awake.
